@@ -1,0 +1,135 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Game;
+
+/// <summary>One test a job of shared/DESIGN.md, from level 0 through the example's levels.</summary>
+public class Jobs
+{
+    [Fact]
+    public void Menu_title_volume_buttons_logo_and_quit_keys()
+    {
+        Start("mission\ti\t2", "volume\tf\t0.5");
+        Assert.Equal("ALL MISSIONS COMPLETE!", Text("Title"));
+        Assert.Equal(0.5f, AudioListener.volume);
+        Click(560, 48);
+        Click(640, 48);
+        Click(720, 48);
+        Assert.Equal(new[] { "open http://www.gamestudio.example", "open http://facebook.com/examplegamestudio",
+            "open http://play.google.com/store/apps/details?id=com.example.starmission1" }, said.Where(l => l.StartsWith("open")));
+        Screen.width = 480;
+        Screen.height = 800;
+        Screen.orientation = ScreenOrientation.Portrait;
+        Levels.Wait(0);
+        Assert.Equal(new Rect(-144, -36, 288, 72), One<Menu>().guiLogo.pixelInset);
+        Click(451, 720);
+        Levels.Wait(0);
+        Assert.Equal("level 3", said.Last());
+        foreach (KeyCode key in new[] { KeyCode.Escape, KeyCode.Home })
+        {
+            Start();
+            Input.keysDown.Add(key);
+            Levels.Wait(0);
+            Assert.Equal(new[] { "log QUIT", "quit" }, said.Skip(2));
+        }
+        Start();
+        Click(48, 48);
+        Assert.True(Engine.quit);
+    }
+
+    [Fact]
+    public void Briefing_types_the_brief_plays_the_scene_and_starts_the_mission()
+    {
+        Start();
+        Click(400, 216);
+        Levels.Wait(2);
+        Transform craft = UnityEngine.Object.FindObjectsOfType<Transform>().Single(t => t.name == "Craft");
+        Assert.Equal(30, craft.rotation.eulerAngles.y, 1);
+        Assert.Equal(2, craft.position.z, 0);
+        Levels.Wait(6);
+        string brief = starData.mTexts[0].Substring(0, starData.mTexts[0].Length - 1);
+        Assert.Equal(brief, Text("Brief"));
+        Assert.Equal(brief.Count(c => c > ' '), said.Count(l => l == "sound Type at volume 1"));
+        Assert.Contains("sound vYourMission at volume 1", said);
+        Assert.Equal(new[] { "ADDCraft", "ROTCraft", "MOVCraft", "DELCraft", "RST", "ADDCraft" }, said.Where(l => l.StartsWith("log Process: ")).Select(l => l.Substring(13)).Take(6));
+        Click(100, 100);
+        Assert.Equal("level 2", said.Last());
+    }
+
+    [Fact]
+    public void Settings_save_each_value_at_once_and_back_returns_to_the_menu()
+    {
+        Start();
+        Click(752, 432);
+        Levels.Wait(0.1f);
+        Click(600, 450);
+        Input.inputString = "Ace";
+        Levels.Wait(0);
+        Click(500, 340);
+        Click(415, 220);
+        Click(415, 150);
+        Click(300, 80);
+        Click(60, 450);
+        Assert.Equal("level 1", said.Last());
+        PlayerPrefs.Load(prefs);
+        Assert.Equal("StarPilotAce", PlayerPrefs.GetString("playername"));
+        Assert.Equal(1, PlayerPrefs.GetInt("ctrl"));
+        Assert.Equal(0.5f, PlayerPrefs.GetFloat("volume"), 2);
+        Assert.Equal(0.35f, PlayerPrefs.GetFloat("difficulty"), 2);
+        Assert.Equal("Deutsch", PlayerPrefs.GetString("language"));
+        Assert.StartsWith("Pilot, fliegen", starData.mTexts[0]);
+    }
+
+    [Fact]
+    public void Mission0_rings_score_once_each_then_complete_unlocks_and_ends()
+    {
+        Start();
+        Launch();
+        Fly(20, c => c.gameObject.GetComponent<rotate>() != null);
+        rotate[] rings = UnityEngine.Object.FindObjectsOfType<rotate>();
+        Assert.True(rings.Length < 6 && rings.All(r => r.transform.rotation.eulerAngles.z > 0));
+        Fly(21, c => c.gameObject.GetComponent<rotate>() != null);
+        Assert.Equal("SCORE: 10", Text("Score"));
+        Assert.Equal("MISSION COMPLETE", Text("Status"));
+        Assert.Equal(10, said.Count(l => l == "sound Ring at volume 1"));
+        Assert.Equal(1, PlayerPrefs.GetInt("mission"));
+        Levels.Wait(3);
+        Assert.Equal(new[] { "sound vGoodLuck at volume 1", "sound vMissionComplete at volume 1", "ad: interstitial shown", "level 1" },
+            said.Where(l => l.StartsWith("sound v") || l.StartsWith("ad") || l.StartsWith("level")).Skip(4));
+        Assert.Equal(1, starData.levelmission);
+    }
+
+    [Fact]
+    public void Mission1_commands_and_collisions_score_and_hurt_until_the_ship_is_destroyed()
+    {
+        Start("mission\ti\t1");
+        Launch();
+        Fly(13, c => int.TryParse(c.name, out _) && c.transform.localScale.x < 2);
+        Assert.Equal("SCORE: 10", Text("Score"));
+        Assert.Equal("65", Text("Hull"));
+        Assert.Equal(new[] { 1f, 3, 5 }, UnityEngine.Object.FindObjectsOfType<rotateRandom>().Select(a => a.transform.localScale.x));
+        Transform pickup = One<throb>().transform, rock = UnityEngine.Object.FindObjectsOfType<rotateRandom>()[1].transform;
+        float scale = pickup.localScale.x;
+        Quaternion spin = rock.rotation;
+        Levels.Wait(0.2f);
+        Assert.NotEqual(scale, pickup.localScale.x);
+        Assert.NotEqual(spin, rock.rotation);
+        Fly(35, c => int.TryParse(c.name, out _) && c.transform.localScale.x < 2);
+        string[] heard = said.Where(l => l.StartsWith("sound v") || l.StartsWith("level")).Skip(5).ToArray();
+        Assert.Equal(new[] { "sound vCollectTarget at volume 1", "sound vEnemyDetected at volume 1" }, heard.Take(2));
+        Assert.Equal(new[] { "sound vEject at volume 1", "level 1" }, heard.TakeLast(2));
+    }
+
+    [Fact]
+    public void Battle_posts_the_score_when_the_ship_is_destroyed_then_ends()
+    {
+        Start();
+        Click(400, 134);
+        Levels.Wait(2);
+        Fly(120, c => c.gameObject.GetComponent<enemyFlight>() != null);
+        Levels.Wait(10);
+        Assert.Matches("^score posted to table 0: StarPilot [0-9]+$", said[said.Count - 3]);
+        Assert.Equal("ad: interstitial shown", said[said.Count - 2]);
+        Assert.Equal("level 1", said.Last());
+    }
+}
