@@ -23,6 +23,7 @@ public static class Game
         Input.buttons.Clear();
         Input.acceleration = Input.mousePosition = Vector3.zero;
         AudioListener.volume = 1;
+        UnityEngine.Random.InitState(1);
         Screen.width = 800;
         Screen.height = 480;
         Screen.orientation = ScreenOrientation.LandscapeLeft;

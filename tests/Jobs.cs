@@ -132,4 +132,72 @@ public class Jobs
         Assert.Equal("ad: interstitial shown", said[said.Count - 2]);
         Assert.Equal("level 1", said.Last());
     }
+
+    [Fact]
+    public void Ship_hands_over_at_launch_then_tilt_keys_soft_walls_and_mouse_steer()
+    {
+        Start();
+        Click(400, 216);
+        Levels.Wait(8);
+        Click(400, 216);
+        Levels.Wait(0.5f);
+        Assert.False(shipFlight.incontrol);
+        Levels.Wait(1.5f);
+        Assert.True(shipFlight.incontrol && shipFlight.camfollow);
+        Assert.Equal(Ship.position.z - 2, Camera.main.transform.position.z, 1);
+        Assert.Contains("sound Launch at volume 1", said);
+        Input.acceleration = new Vector3(0.3f, -1, 0);
+        Levels.Wait(1);
+        Assert.Equal(13.1f, Ship.rotation.eulerAngles.y, 0);
+        Input.acceleration = Vector3.zero;
+        Input.axes["Horizontal"] = 1;
+        Levels.Wait(0.5f);
+        Assert.Equal(30, Ship.rotation.eulerAngles.y, 0);
+        Levels.Wait(2.5f);
+        Assert.True(Ship.position.x > 3 && Ship.rotation.eulerAngles.y < 25);
+        Start("ctrl\ti\t1");
+        Launch();
+        Input.acceleration = new Vector3(0.3f, -1, 0);
+        Input.mousePosition = new Vector3(800, 240, 0);
+        Levels.Wait(1);
+        Assert.Equal(14.4f, Ship.rotation.eulerAngles.y, 0);
+    }
+
+    [Fact]
+    public void Fire_spawns_a_shot_that_flies_then_expires()
+    {
+        Start();
+        Launch();
+        Input.buttons.Add("Fire1");
+        Levels.Wait(0);
+        Input.buttons.Clear();
+        Levels.Wait(0.1f);
+        Transform shot = One<shotFlight>().transform;
+        float z = shot.position.z;
+        Levels.Wait(1);
+        Assert.Equal(z + 20, shot.position.z, 0);
+        Levels.Wait(4.5f);
+        Assert.True(shot == null);
+    }
+
+    [Fact]
+    public void Enemies_fire_hunt_swerve_and_drop_their_flight_far_behind()
+    {
+        Start();
+        Click(400, 134);
+        Levels.Wait(4);
+        enemyFlight[] enemies = UnityEngine.Object.FindObjectsOfType<enemyFlight>();
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<shotFlight>(), s => s.gameObject.layer == 11);
+        enemyFlight hunter = enemies.First(e => e.phunter), other = enemies.First(e => !e.phunter);
+        Vector3 to = Ship.position - hunter.transform.position, f = hunter.transform.forward;
+        Assert.True((f.x * to.x + f.y * to.y + f.z * to.z) / System.MathF.Sqrt(to.x * to.x + to.y * to.y + to.z * to.z) > 0.999f);
+        Vector3 start = other.transform.position;
+        UnityEngine.Object.Instantiate(Resources.Load("Tunnel"), start + other.transform.forward * 15, other.transform.rotation);
+        Levels.Wait(1);
+        Assert.True(Mathf.Abs(other.transform.position.x - start.x) + Mathf.Abs(other.transform.position.y - start.y) > 0.01f);
+        other.transform.position = new Vector3(50, 0, Ship.position.z - 100);
+        Levels.Wait(0);
+        Assert.Null(other.gameObject.GetComponent<enemyFlight>());
+        Assert.True(other.gameObject != null);
+    }
 }
