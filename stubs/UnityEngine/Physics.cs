@@ -29,11 +29,7 @@ namespace UnityEngine
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
 
         /// <summary>Unity's layer matrix: colliders on an ignored pair of layers never touch.</summary>
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
-        {
-            if (ignore) ignored.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
-            else ignored.Remove((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
-        }
+        public static void IgnoreLayerCollision(int layer1, int layer2) => ignored.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
 
         internal static bool Touch(Collider a, Collider b) =>
             !ignored.Contains((Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer)))
