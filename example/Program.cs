@@ -38,6 +38,8 @@ public static class Program
                 default: Say("unknown command: " + line); break;
             }
         }
+        // The engine writes the prefs when the game ends, so progress that nothing saved is kept.
+        PlayerPrefs.Save();
         Say(null);
     }
 

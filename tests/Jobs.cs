@@ -47,7 +47,7 @@ public class Jobs
         Assert.Equal(30, craft.rotation.eulerAngles.y, 1);
         Assert.Equal(2, craft.position.z, 0);
         Levels.Wait(6);
-        string brief = starData.mTexts[0].Substring(0, starData.mTexts[0].Length - 1);
+        string brief = starData.mTexts[0];
         Assert.Equal(brief, Text("Brief"));
         Assert.Equal(brief.Count(c => c > ' '), said.Count(l => l == "sound Type at volume 1"));
         Assert.Contains("sound vYourMission at volume 1", said);
@@ -121,6 +121,22 @@ public class Jobs
     }
 
     [Fact]
+    public void Mission_old_reads_its_own_key_lays_out_T1_steps_its_script_and_saves_the_next_mission()
+    {
+        Start("mission\ti\t1");
+        Mission_old old = new GameObject("Old").AddComponent<Mission_old>();
+        old.fTarget = (GameObject)Resources.Load("Ring");
+        old.Main();
+        old.startMission();
+        old.Start();
+        old.doCommand();
+        old.doCommand();
+        Assert.Equal(new[] { 60f, 80, 100, 115, 130, 145, 160, 175, 190, 200, 60, 80 }, UnityEngine.Object.FindObjectsOfType<rotate>().Select(r => r.transform.position.z));
+        old.endMission();
+        Assert.Equal("T1", PlayerPrefs.GetString("Mission"));
+    }
+
+    [Fact]
     public void Battle_posts_the_score_when_the_ship_is_destroyed_then_ends()
     {
         Start();
@@ -169,7 +185,7 @@ public class Jobs
         Start();
         Launch();
         Input.buttons.Add("Fire1");
-        Levels.Wait(0);
+        Levels.Wait(0.1f);
         Input.buttons.Clear();
         Levels.Wait(0.1f);
         Transform shot = One<shotFlight>().transform;
@@ -193,6 +209,7 @@ public class Jobs
         Assert.True((f.x * to.x + f.y * to.y + f.z * to.z) / System.MathF.Sqrt(to.x * to.x + to.y * to.y + to.z * to.z) > 0.999f);
         Vector3 start = other.transform.position;
         UnityEngine.Object.Instantiate(Resources.Load("Tunnel"), start + other.transform.forward * 15, other.transform.rotation);
+        ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Tunnel"), start - other.transform.forward * 5, other.transform.rotation)).transform.localScale = new Vector3(3, 3, 3);
         Levels.Wait(1);
         Assert.True(Mathf.Abs(other.transform.position.x - start.x) + Mathf.Abs(other.transform.position.y - start.y) > 0.01f);
         other.transform.position = new Vector3(50, 0, Ship.position.z - 100);

@@ -14,7 +14,7 @@ public class Rules
     }
 
     [Fact]
-    public void Trigger_queue_drains_at_once_scores_a_ring_once_spawns_on_F_and_destroys_on_D()
+    public void Trigger_queue_drains_at_once_scores_a_ring_once_spawns_on_F_past_5000_objects_and_destroys_on_D()
     {
         Start();
         Launch();
@@ -31,6 +31,12 @@ public class Rules
         Queue("D", ring, null);
         Levels.Wait(0);
         Assert.True(ring == null);
+        for (int i = 0; i < 5010; i++)
+        {
+            Queue("FExplosions/ExplosionA", Ship.gameObject, null);
+            if (i % 5 == 4) Levels.Wait(0);
+        }
+        Assert.Equal(0, Mission.triggerCount);
     }
 
     [Fact]

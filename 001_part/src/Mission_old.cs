@@ -54,24 +54,24 @@ public class Mission_old : MonoBehaviour {
 	public void doCommand (){
 		sPos++;
 		string command=(mission[sPos++] as string);
-		if(command=="ADD") createMObj((mission[sPos]),((Vector3)mission[sPos+1]),((Quaternion)mission[sPos+2]),(mission[sPos+3] as string));
+		if(command=="ADD"){createMObj((mission[sPos]),((Vector3)mission[sPos+1]),((Quaternion)mission[sPos+2]),(mission[sPos+3] as string));sPos+=4;}
 	}
 
 	public void startMission (){
 		mObjects=new UnityScript.Lang.Array();
 		mActions=new UnityScript.Lang.Array();
 		myMission="T1";
-		if(PlayerPrefs.HasKey("mission"))myMission=PlayerPrefs.GetString("Mission");
-		// Expected row layout: [0] required score, [1] mission on success, [2] mission on failure,
-		// then groups of four from [3]: prefab, position, rotation, action tag.
+		if(PlayerPrefs.HasKey("Mission"))myMission=PlayerPrefs.GetString("Mission");
+		// Row layout from Main: groups of six, time, "ADD", prefab, position, rotation, action tag,
+		// then the END entry: time, "END", required score, mission on success, mission on failure.
 		UnityScript.Lang.Array aMS=(missions[myMission] as UnityScript.Lang.Array);
-		// This is an unboxing cast, so the first entry must be a boxed int.
-		mReqScore=(int)(aMS[0]);
-		mNextSucc=(aMS[1] as string);
-		mNextFail=(aMS[2] as string);
-		// Each group of four spawns one object. For example, indices 3..6 form the first object
-		// and 7..10 the second.
-		for(int i =3;i<aMS.length;i+=4)createMObj((aMS[i]),((Vector3)aMS[i+1]),((Quaternion)aMS[i+2]),(aMS[i+3] as string));
+		// This is an unboxing cast, so the required score must be a boxed int.
+		mReqScore=(int)(aMS[aMS.length-3]);
+		mNextSucc=(aMS[aMS.length-2] as string);
+		mNextFail=(aMS[aMS.length-1] as string);
+		// Each group of six spawns one object. For example, indices 0..5 form the first object
+		// and 6..11 the second.
+		for(int i =0;i<aMS.length-5;i+=6)createMObj((aMS[i+2]),((Vector3)aMS[i+3]),((Quaternion)aMS[i+4]),(aMS[i+5] as string));
 	}
 
 

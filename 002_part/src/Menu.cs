@@ -129,11 +129,11 @@ public class Menu : MonoBehaviour
         myOrientation = Screen.orientation;
 
         // arrange logo
-        int ratio = guiLogo.texture.width / guiLogo.texture.height;
+        float ratio = (float)guiLogo.texture.width / guiLogo.texture.height;
         int logoWidth = (int)(Screen.width * 0.6); // original logo width as BASE!!
-        int logoHeight = logoWidth / ratio;
+        int logoHeight = (int)(logoWidth / ratio);
         // An 800-pixel screen gives a 480-wide logo, and a 4:1 texture makes it 120 high, centred
-        // by an inset at (-240, -60). The ratio uses whole-number division.
+        // by an inset at (-240, -60).
         if (logoWidth < 670)
         { // Original width
             guiLogo.pixelInset = new Rect(logoWidth / 2 * -1, logoHeight / 2 * -1, logoWidth, logoHeight);
@@ -148,7 +148,7 @@ public class Menu : MonoBehaviour
         guiLogo.enabled = false;
         guiQuit.enabled = false;
         guiMore.enabled = false;
-
+        guiFacebook.enabled = false;
         guiRate.enabled = false;
         guiSettings.enabled = false;
         guiMission.enabled = false;
@@ -173,7 +173,7 @@ public class Menu : MonoBehaviour
     void doTyping()
     {
 
-        if (curchar < starData.mTexts[starData.mission].Length - 1)
+        if (curchar < starData.mTexts[starData.mission].Length)
         { // include idle after typed (save time)
             // One character is typed per typeSpeed seconds. At 0.1, the character at index 5
             // appears once typetime passes 0.5.

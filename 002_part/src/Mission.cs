@@ -32,7 +32,7 @@ public class Mission : MonoBehaviour {
 	/// Indexed by the numeric object name. Each entry is a 3-letter code plus optional points, e.g.
 	/// "WAY50" gives s="WAY", i=50.
 	/// </summary>
-	private string[] mActions = new string[5000];
+	private List<string> mActions = new List<string>();
 	private int sPos = 0;
 	private int mpoints = 0;
 	private int spoints = 0;
@@ -340,7 +340,7 @@ public class Mission : MonoBehaviour {
 		{
 			newObj.transform.parent=parent.transform;
 		}
-		mActions[obCount]=wayA;
+		mActions.Add(wayA);
 		obCount++;		
 	}
 
@@ -349,7 +349,7 @@ public class Mission : MonoBehaviour {
         GameObject newObj = Instantiate(Resources.Load(cObj), cPos, cDir) as GameObject;
         newObj.name = obCount.ToString();
         newObj.transform.localScale += new Vector3(scale, scale, scale);
-        mActions[obCount] = wayA;
+        mActions.Add(wayA);
         obCount++;
     }
 	

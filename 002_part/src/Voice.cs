@@ -12,7 +12,7 @@ public class Voice : MonoBehaviour {
     private Hashtable voiceClips = new Hashtable();
 
     void  Start () {	
-		audio.ignoreListenerVolume=false;
+		audio.ignoreListenerVolume=true;
 		voiceClips["YourMission"] = (AudioClip)Resources.Load ("Sounds/vYourMission");
 		voiceClips["MissionComplete"] = (AudioClip)Resources.Load ("Sounds/vMissionComplete");
 		voiceClips["MissionFailed"] = (AudioClip)Resources.Load ("Sounds/vMissionFailed");

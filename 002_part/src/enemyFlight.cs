@@ -85,11 +85,11 @@ public class enemyFlight : MonoBehaviour {
 					// keeps its heading.
 					Quaternion rh=Quaternion.AngleAxis(Random.Range(-15,15),Vector3.up)*transform.rotation;
 					Quaternion rv=Quaternion.AngleAxis(Random.Range(-15,15),Vector3.right)*transform.rotation;
-					if(!Physics.SphereCast (transform.position, 0.8f, rh*transform.forward, out hit, 20))
+					if(!Physics.SphereCast (transform.position, 0.8f, rh*Vector3.forward, out hit, 20))
 					{
 						transform.rotation=rh;
 					}
-					else if(!Physics.SphereCast (transform.position, 0.8f, rv*transform.forward, out hit, 20))
+					else if(!Physics.SphereCast (transform.position, 0.8f, rv*Vector3.forward, out hit, 20))
 					{
 						transform.rotation=rv;
 					}

@@ -39,7 +39,7 @@ public class shipFlight : MonoBehaviour
     {
         if (incontrol)
         {
-            if (Input.GetMouseButtonDown(0) || Input.GetButton("Fire1"))
+            if (Input.GetMouseButtonDown(0) || Input.GetButtonDown("Fire1"))
             {
                 // Appends an event to the mission queue; only the source slot is written, and
                 // triggerCount is bumped last.

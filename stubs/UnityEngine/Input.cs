@@ -14,17 +14,19 @@ namespace UnityEngine
 
     public static class Input
     {
-        // Set by the host. Keys, the click and the typed text last one frame; the rest stay.
+        // Set by the host. Keys, the click and the typed text last one frame; the rest stay. A button held
+        // is down in its first frame only.
         public static Vector3 mousePosition, acceleration;
         public static bool mouseDown;
         public static string inputString = "";
         public static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         public static readonly HashSet<string> buttons = new HashSet<string>();
+        static readonly HashSet<string> buttonsBefore = new HashSet<string>();
         public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-        public static bool GetButton(string buttonName) => buttons.Contains(buttonName);
+        public static bool GetButtonDown(string buttonName) => buttons.Contains(buttonName) && !buttonsBefore.Contains(buttonName);
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0;
 
         internal static void EndFrame()
@@ -32,6 +34,8 @@ namespace UnityEngine
             keysDown.Clear();
             mouseDown = false;
             inputString = "";
+            buttonsBefore.Clear();
+            buttonsBefore.UnionWith(buttons);
         }
     }
 
