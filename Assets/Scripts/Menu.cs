@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 
 public class Menu : MonoBehaviour
 {
@@ -76,7 +75,7 @@ public class Menu : MonoBehaviour
         {
             if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Home))
             {
-                UnityEngine.Debug.Log("QUIT");
+                Debug.Log("QUIT");
                 Application.Quit();
             }
 
@@ -182,9 +181,8 @@ public class Menu : MonoBehaviour
                 briefText.text += starData.mTexts[starData.mission].Substring(curchar, 1);
 
                 // play type sound
-                int ii = starData.mTexts[starData.mission][curchar];
                 // Spaces and control characters are typed silently.
-                if (ii > 32) AudioSource.PlayClipAtPoint(typeSound, Camera.main.transform.position);
+                if (starData.mTexts[starData.mission][curchar] > 32) AudioSource.PlayClipAtPoint(typeSound, Camera.main.transform.position);
 
                 curchar++;
             }
@@ -202,9 +200,9 @@ public class Menu : MonoBehaviour
     }
     void doMoves()
     {
-        foreach (DictionaryEntry leCol in mVels)
+        foreach (DictionaryEntry move in mVels)
         {
-            ((GameObject)leCol.Key).transform.position += ((Vector3)leCol.Value) * Time.deltaTime;
+            ((GameObject)move.Key).transform.position += ((Vector3)move.Value) * Time.deltaTime;
         }
 
     }
@@ -217,14 +215,14 @@ public class Menu : MonoBehaviour
         {
 
             starData.MBrief m = starData.mBriefs[starData.mission, sPos];
-            UnityEngine.Debug.Log("Process: " + m.cmd + m.obj);
+            Debug.Log("Process: " + m.cmd + m.obj);
 
             switch (m.cmd)
             {
                 case "ADD":
                     // The prefab is loaded from Resources by name and kept under that name for
                     // later ROT, MOV and DEL entries.
-                    mObjs[m.obj] = Instantiate(Resources.Load(string.Empty + m.obj), new Vector3(m.x, m.y, m.z), Quaternion.Euler(0, 0, 0)) as GameObject;
+                    mObjs[m.obj] = Instantiate(Resources.Load(m.obj), new Vector3(m.x, m.y, m.z), Quaternion.Euler(0, 0, 0)) as GameObject;
 
                     break;
                 case "ROT":
@@ -234,14 +232,14 @@ public class Menu : MonoBehaviour
                 case "MOV":
                     // Velocities are keyed by the object itself, and doMoves applies them each
                     // frame in units per second.
-                    mVels[(GameObject)mObjs[m.obj]] = new Vector3(m.x, m.y, m.z);
+                    mVels[mObjs[m.obj]] = new Vector3(m.x, m.y, m.z);
                     break;
                 case "DEL":
                     // The velocity entry is dropped before the object is destroyed, so doMoves
                     // stops moving it.
-                    if (mVels.ContainsKey((GameObject)mObjs[m.obj]))
+                    if (mVels.ContainsKey(mObjs[m.obj]))
                     {
-                        mVels.Remove((GameObject)mObjs[m.obj]);
+                        mVels.Remove(mObjs[m.obj]);
                     }
                     Destroy((GameObject)mObjs[m.obj]);
 
