@@ -75,13 +75,13 @@ public class Mission_old : MonoBehaviour {
 	}
 
 
-	public void createMObj(object cObje,Vector3 cPos,Quaternion cDir,string wayA){
-		GameObject myObje=Instantiate(cObje as Object,cPos,cDir)as GameObject;
-		myObje.name=""+mObjects.length;
+	public void createMObj(object cObj,Vector3 cPos,Quaternion cDir,string wayA){
+		GameObject newObj=Instantiate(cObj as Object,cPos,cDir)as GameObject;
+		newObj.name=""+mObjects.length;
 		// The action is stored before the object, because both use the current length as the new
 		// index.
 		mActions[mObjects.length]=wayA;
-		mObjects[mObjects.length]=myObje;
+		mObjects[mObjects.length]=newObj;
 	}	
 	
 	public void endMission(){
