@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Game;
 
-/// <summary>The rules that the jobs rest on.</summary>
+/// <summary>The rules that the parts of the game rest on.</summary>
 public class Rules
 {
     static void Queue(string type, GameObject source, GameObject target)

@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 using static Game;
 
-/// <summary>One test a job of shared/DESIGN.md, from level 0 through the example's levels.</summary>
-public class Jobs
+/// <summary>One test for each part of the game, from level 0 through the example's levels.</summary>
+public class Features
 {
     [Fact]
     public void Menu_title_volume_buttons_logo_and_quit_keys()
